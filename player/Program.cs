@@ -52,6 +52,7 @@ public static class Program
             case "click":
                 Button button = Find(argument);
                 if (button == null) Engine.Print("no button " + argument);
+                else if (!Visible(button.gameObject)) Engine.Print(argument + " is not on the screen");
                 else Tap(button.transform.position);
                 break;
             case "swipe":

@@ -24,6 +24,11 @@ public class BoomAnima : MonoBehaviour {
         // Keeps the bomb horizontally centred at the camera's current height.
         bomb.transform.position = new Vector3(0f, Camera.main.transform.position.y, 0f);
 
+        // While the game-over menu is shown, the fill drains over 8 seconds.
+        if (UI.instance.WastedMenu.activeSelf) {
+            ima.fillAmount -= Time.deltaTime / 8;
+        }
+
         // Later checks overwrite earlier ones, so the strictest match wins; fill 0.3 passes 0.375
         // but not 0.25, showing 3.
         if (ima.fillAmount <= 0.875f) {

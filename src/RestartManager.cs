@@ -62,6 +62,7 @@ public class RestartManager : MonoBehaviour {
         ComboAnimation.instance.comboNum = 0;
         UI.instance.ShareFackBook.anchoredPosition = new Vector2(-58f,133f);
         UI.instance.Hint2.anchoredPosition = new Vector2(0,0);
+        UI.instance.countingMenu.anchoredPosition = new Vector2(10000f, 10000f);
         Score.instance.preBestPos.gameObject.SetActive(true);
         // Clearing isSlow ends the slowdown, but the crane speed set by SlowSpeed is not reset
         // here.

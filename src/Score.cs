@@ -38,6 +38,11 @@ public class Score : MonoBehaviour {
 		Money = PlayerPrefs.GetInt ("Money"); //получаем сохраненнное кол-во монет
 
 		MoneyTxt.text = Money.ToString (); //отобразить в текст 
+
+		// The previous-best marker stands at the best height saved by an earlier round.
+		if (PlayerPrefs.HasKey ("PreBestPos")) {
+			preBestPos.position = new Vector3 (preBestPos.position.x, PlayerPrefs.GetFloat ("PreBestPos"), preBestPos.position.z);
+		}
 	}
 
 	// Метод для обновления игры

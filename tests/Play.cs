@@ -42,3 +42,33 @@ public abstract class Play : IDisposable
     protected static int Money => Score.instance.Money;
     protected static Transform Top => Create.instance.housePool[Create.instance.housePool.Count - 1];
 }
+
+public abstract class Round : Play
+{
+    /// <summary>
+    /// Starts a round and drops until the level is reached, as a player would; unless combo is
+    /// set, it lets a pass go by between drops, so that the combo bar empties.
+    /// </summary>
+    protected static void PlayTo(int level, bool combo = false)
+    {
+        if (UI.instance.Hint2.anchoredPosition.x == 0) Click("CanCreateHouse");
+        while (true)
+        {
+            WaitUntil(() => Houses == 0 || !Top.GetComponent<Unit>().isActive && Create.instance.canTouch);
+            Wait(10);
+            if (Level >= level) return;
+            if (!combo) WaitUntil(() => Score.instance.comboNum == 0);
+            Assert.True(Program.Drop());
+        }
+    }
+
+    /// <summary>Drops a house far from a stack of three, so that it falls out of view.</summary>
+    protected static void Lose()
+    {
+        PlayTo(3);
+        Wait(60);
+        WaitUntil(() => Create.instance.isCreate && Mathf.Abs(CraneMove.instance.crane.anchoredPosition.x) is > 200 and < 300);
+        Program.Tap(new Vector2(360, 640));
+        WaitUntil(() => UI.instance.WastedMenu.activeSelf);
+    }
+}
