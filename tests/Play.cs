@@ -51,7 +51,11 @@ public abstract class Round : Play
     /// </summary>
     protected static void PlayTo(int level, bool combo = false)
     {
-        if (UI.instance.Hint2.anchoredPosition.x == 0) Click("CanCreateHouse");
+        if (UI.instance.Hint2.anchoredPosition.x == 0)
+        {
+            Click("CanCreateHouse");
+            Wait(1);
+        }
         while (true)
         {
             WaitUntil(() => Houses == 0 || !Top.GetComponent<Unit>().isActive && Create.instance.canTouch);
