@@ -185,7 +185,7 @@ public static class Program
         Vector3 p = g.transform.position;
         string line = $"{name} {(g.activeInHierarchy ? "shown" : "hidden")} at ({p.x:0.##}, {p.y:0.##})";
         if (g.GetComponent<Text>() is Text text) line += $" text '{text.text}'";
-        if (g.GetComponent<Image>() is Image image) line += $" fill {image.fillAmount:0.###} colour {image.color}";
+        if (g.GetComponent<Image>() is Image image) line += $" sprite {image.sprite?.name} fill {image.fillAmount:0.###} colour {image.color}";
         else if (g.GetComponent<SpriteRenderer>() is SpriteRenderer sprite) line += $" colour {sprite.color}";
         if (g.GetComponent<Button>() is Button button) line += button.enabled ? " enabled" : " disabled";
         Engine.Print(line);

@@ -158,9 +158,6 @@ public static class Scene
         GameObject musicOn = Ui("MusicOn", music.transform, 0, 0).gameObject, musicOff = Ui("MusicOff", music.transform, 0, 0).gameObject;
         soundOff.SetActive(false);
         musicOff.SetActive(false);
-        Button upload = Btn("UploadScoreBtn", hint2, -250, -520, 120, 100);
-        Button board = Btn("LeaderBoardBtn", hint2, 0, -520, 120, 100);
-        Button gift = Btn("GiftBtn", hint2, 250, -520, 120, 100);
         RectTransform back = Ui("BackToMainMenu", topLeft, 60, -60);
 
         RectTransform share = Ui("ShareFackBook", canvas, -58, 133);
@@ -177,6 +174,9 @@ public static class Scene
         Text countingBest = Txt("countingMenuBestScore", counting, 0, 200, "0");
         counting.gameObject.AddComponent<CountingUI>().round = Ui("Round", counting, 0, 200);
         Button restartResults = Btn("restrart", counting, 0, -300, 240, 120);
+        Button upload = Btn("UploadScoreBtn", counting, -250, -520, 120, 100);
+        Button board = Btn("LeaderBoardBtn", counting, 0, -520, 120, 100);
+        Button gift = Btn("GiftBtn", counting, 250, -520, 120, 100);
 
         RectTransform wastedMenu = Ui("WastedMenu", canvas, 0, 0, Screen.width, Screen.height);
         wastedMenu.gameObject.AddComponent<Image>();

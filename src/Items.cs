@@ -76,7 +76,7 @@ public class Items : MonoBehaviour {
     /// <summary>
     /// Finds the world-space edges of the camera view at z = 0, taking the view as centred on the
     /// camera. For example, camera x = 0 and top-right x = 3 gives left = -3, right = 3 and width =
-    /// 6. It also sets freeTime back to 0.
+    /// 6.
     /// </summary>
     void SetBasicValues()
     {
@@ -88,13 +88,13 @@ public class Items : MonoBehaviour {
         downBorder = Camera.main.transform.position.y - (topRight.y - Camera.main.transform.position.y);
         width = rightBorder - leftBorder;
         height = topBorder - downBorder;
-        freeTime = 0;
     }
 
     // Use this for initialization
     void Start()
     {
         fixedPool = new List<Transform>();
+        freeTime = 0;
         SetBasicValues();
         aimBtn.onClick.AddListener(AimClicked);
         lineBtn.onClick.AddListener(LineClicked);
@@ -143,8 +143,6 @@ public class Items : MonoBehaviour {
             SlowBlock.SetActive(true);
         }
 
-        // Run every frame, so freeTime is set back to 0 every frame as well, and any free charge
-        // lasts only until the next Update.
         SetBasicValues();
         if (aimTransform.gameObject.activeSelf)
         {
