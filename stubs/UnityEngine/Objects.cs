@@ -364,6 +364,7 @@ namespace UnityEngine
 
         static void Set(string key, string value)
         {
+            if (Values.TryGetValue(key, out string old) && old == value) return;
             Values[key] = value;
             List<string> lines = new List<string>();
             foreach (var pair in values) lines.Add(pair.Key + "=" + pair.Value);
