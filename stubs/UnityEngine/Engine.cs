@@ -152,13 +152,17 @@ namespace UnityEngine
         {
             if (!loaded) return;
             foreach (GameObject g in wasOn)
-                if (g.inScene && !g.activeInHierarchy)
-                    foreach (Component c in g.components.ToArray())
-                        if (c is MonoBehaviour m) routines.RemoveAll(r => r.owner == m);
-            foreach (GameObject g in wasOn)
-                if (g.inScene && !g.activeInHierarchy)
-                    foreach (Component c in g.components.ToArray())
-                        if (c is Behaviour b) Disable(b);
+                if (g.inScene && !g.activeInHierarchy) Stop(g);
+        }
+
+        /// <summary>Ends the object's coroutines and sends OnDisable, as leaving the scene's play does.</summary>
+        static void Stop(GameObject g)
+        {
+            foreach (Component c in g.components.ToArray())
+            {
+                if (c is MonoBehaviour m) routines.RemoveAll(r => r.owner == m);
+                if (c is Behaviour b) Disable(b);
+            }
         }
 
         internal static void Enable(Behaviour b)
@@ -282,12 +286,7 @@ namespace UnityEngine
                 GameObject g = obj as GameObject ?? (obj as Component)?.gameObject;
                 if (g == null || g.destroyed) continue;
                 List<GameObject> all = new List<GameObject>(g.Hierarchy());
-                foreach (GameObject h in all)
-                    foreach (Component c in h.components)
-                    {
-                        if (c is MonoBehaviour m) routines.RemoveAll(r => r.owner == m);
-                        if (c is Behaviour b) Disable(b);
-                    }
+                foreach (GameObject h in all) Stop(h);
                 foreach (GameObject h in all)
                 {
                     h.destroyed = true;
