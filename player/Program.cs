@@ -15,7 +15,7 @@ public static class Program
     /// <summary>The panels and sky objects the state line reports when they are on screen.</summary>
     static readonly string[] Watched =
     {
-        "StartScreen", "ShareFackBook", "ThemePrice", "HelpTheme", "Items", "Pause", "Level", "ComboBar", "AimGuide",
+        "StartScreen", "ShareFackBook", "ThemePrice", "Info2", "Info3", "Info4", "Items", "Pause", "Level", "ComboBar", "AimGuide",
         "SlowBanner", "ComboPopup", "ComboEffect", "PhaseTitle", "RecordTitle", "Ribbon", "FixedL", "FixedR", "MoneyMenu",
         "WastedMenu", "Fire", "Bomb", "countingMenu", "AirPlane", "Rocket", "UFO", "Lighting", "RainDrop", "Leaf", "Snowflake",
     };

@@ -167,6 +167,11 @@ public static class Scene
 
         RectTransform helpTheme = Ui("HelpTheme", canvas, 10000, 10000);
         Transform info2 = Ui("Info2", helpTheme, 0, 0), info3 = Ui("Info3", helpTheme, 0, 0), info4 = Ui("Info4", helpTheme, 0, 0);
+        foreach (Transform info in new[] { info2, info3, info4 })
+        {
+            Btn("CloseHelp", info, 280, 560, 90, 90).onClick.AddListener(() => info.gameObject.SetActive(false));
+            info.gameObject.SetActive(false);
+        }
 
         // The results menu, the game-over menu and the money screen.
         RectTransform counting = Ui("countingMenu", canvas, 10000, 10000, Screen.width, Screen.height);

@@ -99,6 +99,8 @@ public class ThemeTests : Round
         Assert.Equal(Vector2.zero, Theme.helpTheme.anchoredPosition);
         Assert.True(Theme.info3.gameObject.activeSelf);
         Assert.False(Theme.info2.gameObject.activeSelf || Theme.info4.gameObject.activeSelf);
+        Click("CloseHelp");
+        Assert.False(Theme.info3.gameObject.activeSelf);
     }
 
     [Fact]
