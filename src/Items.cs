@@ -187,14 +187,14 @@ public class Items : MonoBehaviour {
         }
         else
         {
-            if (freeTime > 0)
+            if (freeTime > 0 && Create.instance.canTouch)
             {
                 Score.instance.Money += 200;
                 freeTime--;
             }
         }
-        // canTouch is checked only after a free charge has been turned into coins, so a blocked
-        // touch still leaves those coins added.
+        // A free charge is turned into coins only while touch is allowed, so a blocked touch
+        // keeps the charge.
         if (Score.instance.Money >= 200  && Create.instance.canTouch)
         {
             AudioManager.instance.ChangeMusic(AudioManager.Music.key2);
@@ -205,7 +205,8 @@ public class Items : MonoBehaviour {
             Score.instance.MoneyTxt.text = Score.instance.Money.ToString();
             PlayerPrefs.SetInt("Money", Score.instance.Money);
             //重置aim时间
-            StartCoroutine(AimSleep(8f));
+            StopCoroutine("AimSleep");
+            StartCoroutine("AimSleep", 8f);
         }
     }
 
@@ -231,7 +232,7 @@ public class Items : MonoBehaviour {
             if ((Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z < 5 && Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z >= 0) ||
                 (Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z > 355 && Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z <= 360) || Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z < 0)
             {
-                if (freeTime > 0)
+                if (freeTime > 0 && Create.instance.canTouch && Create.instance.housePool[Create.instance.housePool.Count - 1].GetComponent<Rigidbody2D>().constraints != (RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePosition))
                 {
                     Score.instance.Money += 400;
                     freeTime--;
@@ -239,8 +240,8 @@ public class Items : MonoBehaviour {
                 if(Score.instance.Money >= 400 && Create.instance.canTouch)
                 {
                     Rigidbody2D temp2 = Create.instance.housePool[Create.instance.housePool.Count - 1].GetComponent<Rigidbody2D>();
-                    // If the stack is already glued, stop here. No coins are taken, but a free
-                    // charge already turned into coins stays added.
+                    // If the stack is already glued, stop here. No coins are taken, and a free
+                    // charge is kept.
                     if(temp2.constraints == (RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePosition))
                     {
                         return;
@@ -301,7 +302,7 @@ public class Items : MonoBehaviour {
             if ((Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z < 5 && Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z >= 0) ||
                 (Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z > 355 && Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z <= 360) || Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z < 0)
             {
-                if (freeTime > 0)
+                if (freeTime > 0 && Create.instance.canTouch && fixedNum != Score.instance.Level)
                 {
                     Score.instance.Money += 600;
                     freeTime--;
@@ -325,6 +326,11 @@ public class Items : MonoBehaviour {
         {
             UI.instance.MoneyPlusClicked();
             return;
+        }
+        if (freeTime > 0 && Create.instance.canTouch && !isSlow)
+        {
+            Score.instance.Money += 900;
+            freeTime--;
         }
         // !isSlow blocks a second slowdown until the first one ends.
         if (Score.instance.Money >= 900 && Create.instance.canTouch && !isSlow)

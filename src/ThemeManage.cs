@@ -93,7 +93,7 @@ public class ThemeManage : MonoBehaviour
                 {
                     Theme[numOld-1][3].gameObject.GetComponent<BoxCollider2D>().enabled=false;
                     Theme[num-1][3].gameObject.GetComponent<BoxCollider2D>().enabled=true;
-                    HouseImage.sprite =Instantiate(houseSp[num-1]);
+                    HouseImage.sprite =houseSp[num-1];
                     HouseImage.SetNativeSize();
                     Themeimas[numOld-1].sprite =imaOff;
                     Themeimas[num-1].sprite =imaOn;

@@ -58,9 +58,9 @@ public class Wasted : MonoBehaviour
                     BoomAnima.instance.counting.text = 8.ToString();
                     UI.instance.fire.SetActive(true);
                     CraneMove.instance.moveType=0;
-                    // The fallen block leaves the pool before the camera target is set, so the
-                    // camera aims 1.5 above the new top block.
-                    Create.instance.housePool.RemoveAt(Create.instance.housePool.Count-1);
+                    // The fallen block (the newest one if both fell) leaves the pool before the
+                    // camera target is set, so the camera aims 1.5 above the new top block.
+                    Create.instance.housePool.RemoveAt(Create.instance.housePool[Create.instance.housePool.Count-1].position.y < Items.instance.downBorder?Create.instance.housePool.Count-1:Create.instance.housePool.Count-2);
                     CameraManager.instance.targetPos=new Vector3(CameraManager.instance.targetPos.x,
                     Create.instance.housePool[Create.instance.housePool.Count-1].position.y+1.5f,CameraManager.instance.targetPos.z);
                     isOn=false;

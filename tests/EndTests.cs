@@ -38,6 +38,17 @@ public class EndTests : Round
         Assert.Equal(Color.white, UI.instance.MRespawnImage.color);
     }
 
+    [Fact]
+    public void WhenTheHouseUnderTheTopFallsOutOfViewThatHouseLeavesThePool()
+    {
+        PlayTo(3);
+        Transform newest = Top, fallen = Create.instance.housePool[1];
+        fallen.position = new Vector3(fallen.position.x, Items.instance.downBorder - 1, 0);
+        WaitUntil(() => UI.instance.WastedMenu.activeSelf, 2);
+        Assert.Same(newest, Top);
+        Assert.DoesNotContain(fallen, Create.instance.housePool);
+    }
+
     static void AssertAfreshRound()
     {
         Assert.Equal(0, Houses);

@@ -21,7 +21,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static double clock, fixedClock;
 
-        class Routine { public MonoBehaviour owner; public IEnumerator steps; public double at; public int frame; }
+        class Routine { public MonoBehaviour owner; public IEnumerator steps; public string method; public double at; public int frame; }
         class Call { public MonoBehaviour owner; public string method; public double at; }
 
         /// <summary>What the stand-ins printed since the last call.</summary>
@@ -228,9 +228,9 @@ namespace UnityEngine
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
         }
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator steps)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator steps, string method = null)
         {
-            Routine r = new Routine { owner = owner, steps = steps };
+            Routine r = new Routine { owner = owner, steps = steps, method = method };
             if (steps.MoveNext())
             {
                 Schedule(r);
@@ -238,6 +238,10 @@ namespace UnityEngine
             }
             return new Coroutine();
         }
+
+        /// <summary>Ends the owner's coroutines that were started by this method's name.</summary>
+        internal static void StopRoutines(MonoBehaviour owner, string method) =>
+            routines.RemoveAll(r => r.owner == owner && r.method == method);
 
         static void Schedule(Routine r)
         {

@@ -120,7 +120,9 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
 
         public Coroutine StartCoroutine(string methodName, object value) =>
-            StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName, 1).Invoke(this, new[] { value }));
+            Engine.StartRoutine(this, (IEnumerator)Engine.Method(GetType(), methodName, 1).Invoke(this, new[] { value }), methodName);
+
+        public void StopCoroutine(string methodName) => Engine.StopRoutines(this, methodName);
 
         public void Invoke(string methodName, float time) => Engine.Later(this, methodName, time);
     }
