@@ -306,17 +306,11 @@ namespace UnityEngine
 
         /// <summary>
         /// Clones the original's whole hierarchy with its components' field values; references into
-        /// the hierarchy point at the clone's counterparts. An asset such as a Sprite is copied.
+        /// the hierarchy point at the clone's counterparts.
         /// </summary>
         internal static T Clone<T>(T original, Transform parent, Vector3? position, Quaternion? rotation) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                Object asset = (Object)copy.Invoke(original, null);
-                asset.NewId();
-                return (T)asset;
-            }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject clone = CopyTree(source, map);
             foreach (Object o in map.Values)

@@ -16,7 +16,6 @@ namespace UnityEngine
         string ownName;
         public virtual string name { get => ownName; set => ownName = value; }
 
-        public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Engine.Clone(original, null, position, rotation);
