@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 and 9: game over and play again.</summary>
+/// <summary>Game over and play again.</summary>
 public class EndTests : Round
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 7: the four items, their prices and their overlays.</summary>
+/// <summary>The four items, their prices and their overlays.</summary>
 public class ItemTests : Round
 {
     static void Bought(string button, int price)

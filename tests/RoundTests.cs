@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 4 to 6: combo, record, phase title.</summary>
+/// <summary>Combo, record and phase title.</summary>
 public class RoundTests : Round
 {
     [Fact]

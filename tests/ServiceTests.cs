@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13 to 16: settings, share rewards, the Google Play panel and the banner.</summary>
+/// <summary>Settings, share rewards, the Google Play panel and the banner.</summary>
 public class ServiceTests : Round
 {
     static List<string> Printed() => Engine.TakePrinted();

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 12: the sky changes with the level.</summary>
+/// <summary>The sky changes with the level.</summary>
 public class SkyTests : Round
 {
     static float X(Transform t) => t.position.x;

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 3: start a round, the crane, drop and stack.</summary>
+/// <summary>Starting a round, the crane, dropping and stacking.</summary>
 public class StackTests : Play
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 10 and 11: themes and unlocking them.</summary>
+/// <summary>Themes and unlocking them.</summary>
 public class ThemeTests : Round
 {
     static ThemeManage Theme => ThemeManage.instance;
