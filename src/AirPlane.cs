@@ -73,9 +73,9 @@ public class AirPlane : MonoBehaviour {
 
         // Viewport (0.5, 0.5) at camera depth is the screen centre; the plane starts midway
         // between that and the top border.
-        Vector3 topWorldPos = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, Mathf.Abs(-Camera.main.transform.position.z)));
+        Vector3 centreWorldPos = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, Mathf.Abs(-Camera.main.transform.position.z)));
 
-        transform.position = new Vector3(Items.instance.rightBorder + 1f, (Items.instance.topBorder + topWorldPos.y) / 2, 0f);
+        transform.position = new Vector3(Items.instance.rightBorder + 1f, (Items.instance.topBorder + centreWorldPos.y) / 2, 0f);
     }
 
 

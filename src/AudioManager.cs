@@ -40,11 +40,11 @@ public class AudioManager : MonoBehaviour
     /// <summary>
     /// When false, ChangeMusic plays nothing; background music is unaffected.
     /// </summary>
-    private bool key;
+    private bool soundOn;
     private void Awake()
     {
         instance = this;
-        key = true;
+        soundOn = true;
     }
 
     /// <summary>
@@ -54,7 +54,7 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void ChangeMusic(Music music)
     {
-        if (key)
+        if (soundOn)
         {
             if (music == Music.energyAdd || music == Music.energyFull)
             {
@@ -138,9 +138,9 @@ public class AudioManager : MonoBehaviour
 
     public void LockAudio()
     {
-        if(key)
-            key = false;
+        if(soundOn)
+            soundOn = false;
         else
-            key = true;
+            soundOn = true;
     }
 }

@@ -33,7 +33,7 @@ public class CraneMove : MonoBehaviour
     /// <summary>
     /// Path of the current pass. It stays in 1..moveType because of the Random.Range bound below.
     /// </summary>
-    int item;
+    int path;
     private void Awake()
     {
         instance = this;
@@ -41,7 +41,7 @@ public class CraneMove : MonoBehaviour
     void Start()
     {
         isOn = true;
-        item = 1;
+        path = 1;
         moveType = 1;
         movePlus = 1;
         upSpeed = 200f;
@@ -72,7 +72,7 @@ public class CraneMove : MonoBehaviour
         {
             if (isLeft)
             {
-                switch (item)
+                switch (path)
                 {
                     case 1:
                         crane.Translate(Vector3.left * Time.deltaTime * moveSpeed);
@@ -81,16 +81,16 @@ public class CraneMove : MonoBehaviour
                             // Integer Random.Range excludes the upper bound, so this yields
                             // 1..moveType. Each path has its own start height: 1 at -50, 2 low at
                             // -250 to leave room to rise, 3 high at 100 to leave room to fall.
-                            item = Random.Range(1, moveType + 1);
-                            if (item == 1)
+                            path = Random.Range(1, moveType + 1);
+                            if (path == 1)
                             {
                                 crane.anchoredPosition = new Vector2(-400, -50);
                             }
-                            else if (item == 2)
+                            else if (path == 2)
                             {
                                 crane.anchoredPosition = new Vector2(-400, -250);
                             }
-                            else if (item == 3)
+                            else if (path == 3)
                             {
                                 crane.anchoredPosition = new Vector2(-400, 100);
                             }
@@ -120,16 +120,16 @@ public class CraneMove : MonoBehaviour
                         // snaps to the left edge.
                         if (crane.anchoredPosition.y > 500||crane.anchoredPosition.x < -400)
                         {
-                            item = Random.Range(1, moveType + 1);
-                            if (item == 1)
+                            path = Random.Range(1, moveType + 1);
+                            if (path == 1)
                             {
                                 crane.anchoredPosition = new Vector2(-400, -50);
                             }
-                            else if (item == 2)
+                            else if (path == 2)
                             {
                                 crane.anchoredPosition = new Vector2(-400, -250);
                             }
-                            else if (item == 3)
+                            else if (path == 3)
                             {
                                 crane.anchoredPosition = new Vector2(-400, 100);
                             }
@@ -154,16 +154,16 @@ public class CraneMove : MonoBehaviour
                         // A falling pass ends at y -200 or at the edge, whichever comes first.
                         if (crane.anchoredPosition.y < -200 || crane.anchoredPosition.x < -400)
                         {
-                            item = Random.Range(1, moveType + 1);
-                            if (item == 1)
+                            path = Random.Range(1, moveType + 1);
+                            if (path == 1)
                             {
                                 crane.anchoredPosition = new Vector2(-400, -50);
                             }
-                            else if (item == 2)
+                            else if (path == 2)
                             {
                                 crane.anchoredPosition = new Vector2(-400, -250);
                             }
-                            else if (item == 3)
+                            else if (path == 3)
                             {
                                 crane.anchoredPosition = new Vector2(-400, 100);
                             }
@@ -190,22 +190,22 @@ public class CraneMove : MonoBehaviour
             // moves the crane one step right.
             if (isRight)
             {
-                switch (item)
+                switch (path)
                 {
                     case 1:
                         crane.Translate(Vector3.right * Time.deltaTime * moveSpeed);
                         if (crane.anchoredPosition.x > 400)
                         {
-                            item = Random.Range(1, moveType + 1);
-                            if (item == 1)
+                            path = Random.Range(1, moveType + 1);
+                            if (path == 1)
                             {
                                 crane.anchoredPosition = new Vector2(400, -50);
                             }
-                            else if (item == 2)
+                            else if (path == 2)
                             {
                                 crane.anchoredPosition = new Vector2(400, -250);
                             }
-                            else if (item == 3)
+                            else if (path == 3)
                             {
                                 crane.anchoredPosition = new Vector2(400, 100);
                             }
@@ -229,16 +229,16 @@ public class CraneMove : MonoBehaviour
                         crane.Translate(Vector3.up * Time.deltaTime * upSpeed);
                         if (crane.anchoredPosition.y > 500|| crane.anchoredPosition.x > 400)
                         {
-                            item = Random.Range(1, moveType + 1);
-                            if (item == 1)
+                            path = Random.Range(1, moveType + 1);
+                            if (path == 1)
                             {
                                 crane.anchoredPosition = new Vector2(400, -50);
                             }
-                            else if (item == 2)
+                            else if (path == 2)
                             {
                                 crane.anchoredPosition = new Vector2(400, -250);
                             }
-                            else if (item == 3)
+                            else if (path == 3)
                             {
                                 crane.anchoredPosition = new Vector2(400, 100);
                             }
@@ -262,16 +262,16 @@ public class CraneMove : MonoBehaviour
                         crane.Translate(Vector3.down * Time.deltaTime * upSpeed);
                         if (crane.anchoredPosition.y < -200 || crane.anchoredPosition.x > 400)
                         {
-                            item = Random.Range(1, moveType + 1);
-                            if (item == 1)
+                            path = Random.Range(1, moveType + 1);
+                            if (path == 1)
                             {
                                 crane.anchoredPosition = new Vector2(400, -50);
                             }
-                            else if (item == 2)
+                            else if (path == 2)
                             {
                                 crane.anchoredPosition = new Vector2(400, -250);
                             }
-                            else if (item == 3)
+                            else if (path == 3)
                             {
                                 crane.anchoredPosition = new Vector2(400, 100);
                             }

@@ -296,7 +296,7 @@ public class Create : MonoBehaviour
     /// Picks the house prefab by level tier (&lt;20, &lt;40, &lt;60, then 60 and up). It also
     /// stores the instance in unit, which callers read.
     /// </summary>
-    public Transform InstantiateHouse(Vector3 v3)
+    public Transform InstantiateHouse(Vector3 position)
     {
         Transform house = null;
 
@@ -319,7 +319,7 @@ public class Create : MonoBehaviour
 
         if (house != null)
         {
-            unit = Instantiate(house, v3, house.rotation);
+            unit = Instantiate(house, position, house.rotation);
             return unit;
         }
 

@@ -16,7 +16,7 @@ public class EffectsManager : MonoBehaviour
 
     public bool isOn;
 
-    Transform item;
+    Transform effect;
     private void Awake()
     {
         instance = this;
@@ -51,21 +51,21 @@ public class EffectsManager : MonoBehaviour
             {
                 if (ThemeManage.instance.num == 2)
                 {
-                    item = Instantiate(effect2, new Vector3(Random.Range(Items.instance.leftBorder, Items.instance.rightBorder), Items.instance.topBorder, 0), effect2.rotation);
+                    effect = Instantiate(effect2, new Vector3(Random.Range(Items.instance.leftBorder, Items.instance.rightBorder), Items.instance.topBorder, 0), effect2.rotation);
                 }
                 else if(ThemeManage.instance.num == 3)
                 {
-                    item = Instantiate(effect3, new Vector3(Random.Range(Items.instance.leftBorder, Items.instance.rightBorder), Items.instance.topBorder, 0), effect3.rotation);
+                    effect = Instantiate(effect3, new Vector3(Random.Range(Items.instance.leftBorder, Items.instance.rightBorder), Items.instance.topBorder, 0), effect3.rotation);
                 }
                 else if (ThemeManage.instance.num == 4)
                 {
-                    item = Instantiate(effect4, new Vector3(Random.Range(Items.instance.leftBorder, Items.instance.rightBorder), Items.instance.topBorder, 0), effect4.rotation);
+                    effect = Instantiate(effect4, new Vector3(Random.Range(Items.instance.leftBorder, Items.instance.rightBorder), Items.instance.topBorder, 0), effect4.rotation);
                 }
-                if (item != null)
+                if (effect != null)
                 {
-                    effectList.Add(item);
+                    effectList.Add(effect);
                     // SetParent keeps the world spawn position by default.
-                    item.SetParent(transform);
+                    effect.SetParent(transform);
                     count = 0;
                 }
             }

@@ -9,7 +9,7 @@ public class FireEffect : MonoBehaviour {
 
     private float time;
 
-    private float fireTsform;
+    private float lastRotationZ;
 
     public float fireRotate;
 
@@ -26,7 +26,7 @@ public class FireEffect : MonoBehaviour {
 
         firePosSpeed = 1f;
 
-        fireTsform = transform.rotation.z;
+        lastRotationZ = transform.rotation.z;
     }
 
     void OnEnable() {
@@ -41,7 +41,7 @@ public class FireEffect : MonoBehaviour {
         fireSpeed = 0.9f;
 
         transform.rotation = new Quaternion(0, 0, 0, 0);
-        fireTsform = transform.rotation.z;
+        lastRotationZ = transform.rotation.z;
 
         BoomAnima.instance.counting.text = 8.ToString();
 
@@ -66,10 +66,10 @@ public class FireEffect : MonoBehaviour {
 
             // Sums changes in the quaternion's z component, not degrees; at 1.3 the fire stops
             // turning and starts falling.
-            fireRotate += System.Math.Abs(transform.rotation.z - fireTsform);
+            fireRotate += System.Math.Abs(transform.rotation.z - lastRotationZ);
 
 
-            fireTsform = transform.rotation.z;
+            lastRotationZ = transform.rotation.z;
 
         } else {
             transform.position = new Vector3(transform.position.x, transform.position.y - firePosSpeed

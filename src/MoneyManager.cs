@@ -27,15 +27,15 @@ public class MoneyManager : MonoBehaviour {
     /// <summary>
     /// 生成金币
     /// </summary>
-    /// <param name="transform"></param>
-    public void CreateMoney(Vector3 transform)
+    /// <param name="position"></param>
+    public void CreateMoney(Vector3 position)
     {
         // The position is given in screen pixels, which suits a UI canvas in overlay mode.
         money = Instantiate(moneyPrefab, moneyPools);
-        money.position = Camera.main.WorldToScreenPoint(new Vector3(transform.x + Random.Range(0f, 0.5f), transform.y + Random.Range(0f, 0.5f), transform.z));
+        money.position = Camera.main.WorldToScreenPoint(new Vector3(position.x + Random.Range(0f, 0.5f), position.y + Random.Range(0f, 0.5f), position.z));
         money = Instantiate(moneyPrefab, moneyPools);
-        money.position = Camera.main.WorldToScreenPoint(new Vector3(transform.x + Random.Range(0f, 0.5f), transform.y + Random.Range(0f, 0.5f), transform.z));
+        money.position = Camera.main.WorldToScreenPoint(new Vector3(position.x + Random.Range(0f, 0.5f), position.y + Random.Range(0f, 0.5f), position.z));
         money = Instantiate(moneyPrefab, moneyPools);
-        money.position = Camera.main.WorldToScreenPoint(new Vector3(transform.x + Random.Range(0f, 0.5f), transform.y + Random.Range(0f, 0.5f), transform.z));
+        money.position = Camera.main.WorldToScreenPoint(new Vector3(position.x + Random.Range(0f, 0.5f), position.y + Random.Range(0f, 0.5f), position.z));
     }
 }

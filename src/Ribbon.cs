@@ -15,7 +15,7 @@ public class Ribbon : MonoBehaviour
     public float rotSpeed;
     public float downSpeed;
 
-    private Vector3 targetType;
+    private Vector3 targetPos;
     private int rotType;
     private int ribbonType;
 
@@ -32,7 +32,7 @@ public class Ribbon : MonoBehaviour
 
         // The target lies within -3..3 in x and -2..4 in y of the spawn point, so most pieces fly
         // upward.
-        targetType = new Vector3(CreateRibbon.instance.createWorldPos.x + Random.Range(-3f,3f),
+        targetPos = new Vector3(CreateRibbon.instance.createWorldPos.x + Random.Range(-3f,3f),
                              CreateRibbon.instance.createWorldPos.y + Random.Range(-2f,4f),
                                 0 );
 
@@ -61,7 +61,7 @@ public class Ribbon : MonoBehaviour
             }
         }else
         {
-            this.transform.position = Vector3.SmoothDamp(this.transform.position, targetType, ref velocity, smoothTime);
+            this.transform.position = Vector3.SmoothDamp(this.transform.position, targetPos, ref velocity, smoothTime);
         }
 
 

@@ -89,11 +89,11 @@ public class Rocket : MonoBehaviour
         topBorder = Items.instance.topBorder;
         num = 0;
         // The viewport centre at the camera's distance gives the screen centre on the z = 0 plane.
-        Vector3 mousePos = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f,
+        Vector3 centreWorldPos = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f,
                                                                                 Mathf.Abs(-Camera.main.transform.position.z)));
 
         // The rocket starts midway between the left border and the screen centre, 2 units below
         // the bottom border.
-        transform.position = new Vector3((Items.instance.leftBorder + mousePos.x) / 2, Items.instance.downBorder - 2f, 0f);
+        transform.position = new Vector3((Items.instance.leftBorder + centreWorldPos.x) / 2, Items.instance.downBorder - 2f, 0f);
     }
 }

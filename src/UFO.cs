@@ -80,10 +80,10 @@ public class UFO : MonoBehaviour
     public void initialUfo()
     {
         num = 0;
-        Vector3 mousePos = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f,
+        Vector3 centreWorldPos = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f,
                                                                                 Mathf.Abs(-Camera.main.transform.position.z)));
 
         // Enters at mid-height between the top border and the screen centre.
-        transform.position = new Vector3(Items.instance.leftBorder - 1f, (Items.instance.topBorder + mousePos.y) / 2, 0f);
+        transform.position = new Vector3(Items.instance.leftBorder - 1f, (Items.instance.topBorder + centreWorldPos.y) / 2, 0f);
     }
 }
