@@ -206,7 +206,7 @@ public class Items : MonoBehaviour {
             PlayerPrefs.SetInt("Money", Score.instance.Money);
             //重置aim时间
             StopCoroutine("AimSleep");
-            StartCoroutine("AimSleep", 8f);
+            StartCoroutine("AimSleep", aimCD);
         }
     }
 
@@ -239,10 +239,10 @@ public class Items : MonoBehaviour {
                 }
                 if(Score.instance.Money >= 400 && Create.instance.canTouch)
                 {
-                    Rigidbody2D temp2 = Create.instance.housePool[Create.instance.housePool.Count - 1].GetComponent<Rigidbody2D>();
+                    Rigidbody2D topBody = Create.instance.housePool[Create.instance.housePool.Count - 1].GetComponent<Rigidbody2D>();
                     // If the stack is already glued, stop here. No coins are taken, and a free
                     // charge is kept.
-                    if(temp2.constraints == (RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePosition))
+                    if(topBody.constraints == (RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePosition))
                     {
                         return;
                     }
@@ -253,23 +253,22 @@ public class Items : MonoBehaviour {
                     Physics2D.gravity = new Vector2(0,0);
                     for (int j = 0; j < Create.instance.housePool.Count; j++)
                     {
-                        Rigidbody2D temp = Create.instance.housePool[j].GetComponent<Rigidbody2D>();
+                        Rigidbody2D body = Create.instance.housePool[j].GetComponent<Rigidbody2D>();
                         // Glued houses stay put. Each loose house goes to x = 0, stacked 0.5
                         // higher per house. For example, the third loose house goes to its own y +
                         // 1.0.
-                        if (temp.constraints != (RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePosition))
+                        if (body.constraints != (RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePosition))
                         {
                             Create.instance.housePool[j].gameObject.tag = "Fly";
                             Create.instance.housePool[j].GetComponent<Unit>().isActive = true;
                             // An all-zero Quaternion is treated by Unity as no rotation here.
                             Create.instance.housePool[j].transform.rotation = new Quaternion(0, 0, 0, 0);
-                            BoxCollider2D temp1 = Create.instance.housePool[j].GetComponent<BoxCollider2D>();
                             // The collider is turned off during the flight so the houses do not
                             // push each other.
-                            temp1.enabled = false;
+                            Create.instance.housePool[j].GetComponent<BoxCollider2D>().enabled = false;
                             Create.instance.housePool[j].GetComponent<Unit>().isLine = true;
                             Create.instance.housePool[j].GetComponent<Unit>().targetPos = new Vector3(0, Create.instance.housePool[j].transform.position.y + i, 0);
-                            temp.constraints = RigidbodyConstraints2D.FreezeRotation;
+                            body.constraints = RigidbodyConstraints2D.FreezeRotation;
                             Animator left = Create.instance.housePool[j].Find("Left").gameObject.GetComponent<Animator>();
                             Animator right = Create.instance.housePool[j].Find("Right").gameObject.GetComponent<Animator>();
                             i += 0.5f;
@@ -360,30 +359,27 @@ public class Items : MonoBehaviour {
     public void ComboFixed()
     {
         // Two glue pieces are placed 5 units to each side of the newest house, at its height.
-        Transform clone;
-        clone = Instantiate(FixedL, new Vector3(Create.instance.housePool[Create.instance.housePool.Count - 1].transform.position.x - 5, Create.instance.housePool[Create.instance.housePool.Count - 1].transform.position.y, 0), FixedL.rotation);
+        Transform clone = Instantiate(FixedL, new Vector3(Create.instance.housePool[Create.instance.housePool.Count - 1].transform.position.x - 5, Create.instance.housePool[Create.instance.housePool.Count - 1].transform.position.y, 0), FixedL.rotation);
         clone.SetParent(Fixeds);
-        Transform clone2;
-        clone2 = Instantiate(FixedR, new Vector3(Create.instance.housePool[Create.instance.housePool.Count - 1].transform.position.x + 5, Create.instance.housePool[Create.instance.housePool.Count - 1].transform.position.y, 0), FixedR.rotation);
+        Transform clone2 = Instantiate(FixedR, new Vector3(Create.instance.housePool[Create.instance.housePool.Count - 1].transform.position.x + 5, Create.instance.housePool[Create.instance.housePool.Count - 1].transform.position.y, 0), FixedR.rotation);
         clone2.SetParent(Fixeds);
         for (int i = 0; i < Create.instance.housePool.Count; i++)
         {
             Create.instance.housePool[i].transform.rotation = new Quaternion(0, 0,0, 0);
-            Rigidbody2D temp = Create.instance.housePool[i].GetComponent<Rigidbody2D>();
             // Freezing position and rotation pins every house in place, which is the state
             // LineClicked checks for.
-            temp.constraints = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePosition;
+            Create.instance.housePool[i].GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePosition;
         }
         fixedPool.Add(clone);
         fixedPool.Add(clone2);
         fixedNum = Score.instance.Level;
         AudioManager.instance.ChangeMusic(AudioManager.Music.Fixed);
         // Cleanup runs one second later, after the glued stack has settled.
-        StartCoroutine(Resources(1));
+        StartCoroutine(RemoveFallen(1));
     }
 
     // 等待回收资源
-    public IEnumerator Resources(float waitTime)
+    public IEnumerator RemoveFallen(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
         List<Transform> house = new List<Transform>();

@@ -73,9 +73,9 @@ public class ThemeManage : MonoBehaviour
         RightArrowBtn.onClick.AddListener(RightTheme);
         // A missing key reads as 0, so themes 2-4 start locked on a fresh install. Theme 1 has no
         // flag and is always usable.
-        Unlock2 =PlayerPrefs.GetInt("Unlock2")==1?true:false;
-        Unlock3 =PlayerPrefs.GetInt("Unlock3")==1?true:false;
-        Unlock4 =PlayerPrefs.GetInt("Unlock4")==1?true:false;
+        Unlock2 =PlayerPrefs.GetInt("Unlock2")==1;
+        Unlock3 =PlayerPrefs.GetInt("Unlock3")==1;
+        Unlock4 =PlayerPrefs.GetInt("Unlock4")==1;
     }
     void FixedUpdate()
     {

@@ -37,8 +37,7 @@ public class Unit : MonoBehaviour {
             count+=Time.deltaTime;
             if(count>=cd) 
             {
-                BoxCollider2D b=transform.GetComponent<BoxCollider2D>();
-                b.enabled=true;
+                transform.GetComponent<BoxCollider2D>().enabled=true;
                 Physics2D.gravity=new Vector2(0,-9.81f);
                 Create.instance.canTouch=true;
                 count=0;
@@ -119,9 +118,9 @@ public class Unit : MonoBehaviour {
     }
     void OnCollisionEnter2D(Collision2D collision)
     {
-        Rigidbody2D r=transform.GetComponent<Rigidbody2D>();
+        Rigidbody2D body=transform.GetComponent<Rigidbody2D>();
         // Both halves need the tag not to be "Fly", so a Fly-tagged block only deactivates.
-        if(r.constraints!=RigidbodyConstraints2D.FreezeRotation&&transform.gameObject.tag!="Fly"||r.constraints==RigidbodyConstraints2D.FreezeRotation&&transform.gameObject.tag!="Fly")
+        if(body.constraints!=RigidbodyConstraints2D.FreezeRotation&&transform.gameObject.tag!="Fly"||body.constraints==RigidbodyConstraints2D.FreezeRotation&&transform.gameObject.tag!="Fly")
         {
             // isActive makes only the first collision count.
             if(isActive)
