@@ -57,9 +57,9 @@ namespace UnityEngine
             float k = omega * dt;
             float decay = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k);
             Vector3 change = current - target;
-            Vector3 temp = (currentVelocity + change * omega) * dt;
-            currentVelocity = (currentVelocity - temp * omega) * decay;
-            Vector3 result = target + (change + temp) * decay;
+            Vector3 stepChange = (currentVelocity + change * omega) * dt;
+            currentVelocity = (currentVelocity - stepChange * omega) * decay;
+            Vector3 result = target + (change + stepChange) * decay;
             // No overshoot: once past the target, stop on it.
             Vector3 before = target - current, after = result - target;
             if (before.x * after.x + before.y * after.y + before.z * after.z > 0)
