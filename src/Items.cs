@@ -232,14 +232,14 @@ public class Items : MonoBehaviour {
             if ((Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z < 5 && Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z >= 0) ||
                 (Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z > 355 && Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z <= 360) || Create.instance.housePool[Create.instance.housePool.Count - 1].localEulerAngles.z < 0)
             {
-                if (freeTime > 0 && Create.instance.canTouch && Create.instance.housePool[Create.instance.housePool.Count - 1].GetComponent<Rigidbody2D>().constraints != (RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePosition))
+                Rigidbody2D topBody = Create.instance.housePool[Create.instance.housePool.Count - 1].GetComponent<Rigidbody2D>();
+                if (freeTime > 0 && Create.instance.canTouch && topBody.constraints != (RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePosition))
                 {
                     Score.instance.Money += 400;
                     freeTime--;
                 }
                 if(Score.instance.Money >= 400 && Create.instance.canTouch)
                 {
-                    Rigidbody2D topBody = Create.instance.housePool[Create.instance.housePool.Count - 1].GetComponent<Rigidbody2D>();
                     // If the stack is already glued, stop here. No coins are taken, and a free
                     // charge is kept.
                     if(topBody.constraints == (RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePosition))
